@@ -1,0 +1,40 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ImageBreathParam : MonoBehaviour {
+
+    Transform myTransform;
+
+    Image self;
+
+    public float speed = 0.071f;
+
+    float counter = 0;
+
+    float flag = 1;
+
+    // Use this for initialization
+    void Start() {
+        myTransform = transform;
+        self = GetComponent<Image>();
+    }
+
+    // Update is called once per frame
+    void Update() {
+        // Scaled by frame time, so at 0.071 per second one sweep from 0.3 to 1 takes about 9.9
+        // seconds.
+        float per = speed * Time.deltaTime;
+
+        // The direction flips only after alpha passes 1 or 0.3, so it can overshoot by one step.
+        if (flag == 1) {
+            if (self.color.a >= 1)
+                flag = -1;
+        } else { 
+            if (self.color.a <= 0.3f)
+                flag = 1;
+        }
+
+        self.color = new Color(self.color.r, self.color.g, self.color.b, self.color.a+per*flag);
+
+    }
+}
