@@ -188,7 +188,7 @@ public class BuyCoinPanel : MonoBehaviour  , LayerOderInterface{
 
         }
 
-        tp.GetComponent<TipsPanel>().txt = str;
+        tp.GetComponent<CompleteTip>().txt = str;
 
         // The removal is saved under "removead" in PlayerPrefs as well as set on SDKManager, so it
         // persists.
@@ -212,7 +212,7 @@ public class BuyCoinPanel : MonoBehaviour  , LayerOderInterface{
 
         GameObject tp = Instantiate(LoadingManager.GetInstance().GetObject("prefab/ui/tipsPanel")) as GameObject;
         tp.transform.SetParent(ManagerScene.CurScene.GetComponent<SceneBase>().UIRoot, false);
-        tp.GetComponent<TipsPanel>().txt = "Purchase failed!";
+        tp.GetComponent<CompleteTip>().txt = "Purchase failed!";
     }
 
     public void OnVideoSuccess(object data)
@@ -224,7 +224,7 @@ public class BuyCoinPanel : MonoBehaviour  , LayerOderInterface{
             UserData.GetInstance().AddCoin(50);
             GameObject tp = Instantiate(LoadingManager.GetInstance().GetObject("prefab/ui/tipsPanel")) as GameObject;
             tp.transform.SetParent(ManagerScene.CurScene.GetComponent<SceneBase>().UIRoot, false);
-            tp.GetComponent<TipsPanel>().txt = "You got 50 coins!";
+            tp.GetComponent<CompleteTip>().txt = "You got 50 coins!";
 
         }
 

@@ -155,6 +155,24 @@ public class GameData
         }
     }
 
+    public void DealMissionData()
+    {
+        string sql = "select * from missionconfig";
+        DataTable query = Sql.ExecuteQuery(sql);
+        int row = query.Rows.Count;
+        for (int i = 0; i < row; ++i)
+        {
+            DataRow drow = query.Rows[i];
+            MissionConfig a = new MissionConfig();
+            a.id = (int)drow["id"];
+            a.name = (string)drow["name"];
+            a.desc = (string)drow["desc"];
+            a.reward = (int)drow["reward"];
+            a.time = (int)drow["time"];
+            MissionData[a.id] = a;
+        }
+    }
+
     /// <summary>
     /// Level data is not loaded here; DealLevelData must be called on its own.
     /// </summary>
@@ -164,6 +182,7 @@ public class GameData
         DealBowData();
         DealArrowData();
         DealHeroData();
+        DealMissionData();
     }
 
     private void overrideDBFile(string fileName)

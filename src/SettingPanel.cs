@@ -66,7 +66,7 @@ public class SettingPanel : MonoBehaviour ,LayerOderInterface {
         string txt = "" ;
         txt = "Restore Success!";
 
-        go.GetComponent<TipsPanel>().txt = txt;
+        go.GetComponent<CompleteTip>().txt = txt;
 
         // The flag is saved to prefs so ads stay removed on later launches.
         SDKManager.RemoveAD = 1;

@@ -1,0 +1,13 @@
+// The Panels assets.
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host
+{
+    public static partial class Assets
+    {
+        static void Panels()
+        {
+        }
+    }
+}
