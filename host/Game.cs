@@ -97,7 +97,7 @@ namespace Host
             if (index >= all.Count) return "no active " + typePart + "[" + index + "] on the screen\n";
             Component c = all[index];
             MethodInfo m = c.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public)
-                .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == args.Length);
+                .FirstOrDefault(x => x.Name == method && x.GetParameters().Count(q => !typeof(BaseEventData).IsAssignableFrom(q.ParameterType)) == args.Length);
             if (m == null) return "no method " + method + " with " + args.Length + " arguments on " + typePart + "\n";
             // A tap on the button bound to this method: nothing when it is not interactable, else
             // its pointer-down handlers and then all of its listeners.
@@ -113,11 +113,11 @@ namespace Host
             }
             ParameterInfo[] ps = m.GetParameters();
             object[] values = new object[ps.Length];
-            for (int i = 0; i < ps.Length; i++)
+            for (int i = 0, next = 0; i < ps.Length; i++)
             {
                 Type t = ps[i].ParameterType;
                 if (typeof(BaseEventData).IsAssignableFrom(t)) values[i] = new PointerEventData { position = Input.mousePosition };
-                else values[i] = Convert.ChangeType(args[i], t, CultureInfo.InvariantCulture);
+                else values[i] = Convert.ChangeType(args[next++], t, CultureInfo.InvariantCulture);
             }
             m.Invoke(c, values);
             return "";

@@ -45,11 +45,9 @@ public class GameConfig
 
     public void InitCurData()
     {
-        // CurData is assigned the same reference as data, not a copy. Resetting Metal and Score
-        // here also resets data's values.
-        CurData = data;
-        CurData.Metal = 0;
-        CurData.Score = 0;
+        // CurData is this run's own record; data keeps the saved best until CalResult.
+        CurData = new LevelData();
+        CurData.id = data.id;
         ArrowNum = config.arrowNum;
         Coin = 0;
         CurBull = 0;
@@ -149,8 +147,7 @@ public class GameConfig
         // of 0.5, so it pays 5.
         Coin = Mathf.CeilToInt(config.taskThreeScore * (1 + (CurData.Metal - 1) * 0.5f));
         UserData.GetInstance().AddCoin(Coin);
-        // Because data and CurData share one reference after InitCurData, these comparisons see
-        // the current run's values.
+        // The saved best is kept: this run's values replace it only where they are higher.
         int oldScore = data.Score;
         if (CurData.Score > oldScore)
         {
@@ -169,6 +166,8 @@ public class GameConfig
         {
             UserData.GetInstance().ChangeLevelInfo(config.levelId, oldScore, oldMetal);
         }
+        data.Score = oldScore;
+        data.Metal = oldMetal;
         // Finishing a level unlocks the next id whatever medal was earned.
         if(!UserData.GetInstance().IsLevelUnlock(config.levelId + 1))
         {

@@ -58,6 +58,13 @@ public class ViewMap : MonoBehaviour, LayerOderInterface
     public void OnClickPlay()
     {
 
+        // No block tapped yet: the latest unlocked level, set up as LevelBlock.OnClickLevel does.
+        if (GameConfig.GetInstance().config == null)
+        {
+            GameConfig.LevelId = UserData.GetInstance().GetLatestLevel();
+            GameConfig.GetInstance().config = Resources.Load("levels/level_" + GameConfig.LevelId) as LevelInfo;
+            GameConfig.GetInstance().data = UserData.GetInstance().GetLevelInfo(GameConfig.LevelId);
+        }
         if (SDKManager.IsGiftAvilable())
         {
             string path = "prefab/ui/giftPanel";

@@ -45,6 +45,7 @@ namespace Host
                 MissionButton mission = Build.UI("MissionButton", view.transform, typeof(MissionButton)).GetComponent<MissionButton>();
                 Build.Fill(mission.gameObject);
                 Build.Bind(mission.self, mission.OnClickMission);
+                mission.CangetMission.AddComponent<Text>().text = "MISSION";
             });
         }
     }

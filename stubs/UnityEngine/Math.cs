@@ -140,7 +140,7 @@ namespace UnityEngine
             a %= 360f;
             if (a < 0) a += 360f;
             if (a > 359.9995f) a = 0f;
-            return a;
+            return a + 0f;
         }
 
         public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }

@@ -402,6 +402,13 @@ namespace UnityEngine
             if (v == null) return null;
             object m;
             if (v is Object) return map.TryGetValue(v, out m) ? m : v;
+            if (v is UI.UnityEvent)
+            {
+                UI.UnityEvent e = new UI.UnityEvent();
+                foreach (Action a in ((UI.UnityEvent)v).listeners)
+                    e.AddListener(a.Target != null && map.TryGetValue(a.Target, out m) ? (Action)Delegate.CreateDelegate(typeof(Action), m, a.Method) : a);
+                return e;
+            }
             if (v is Array)
             {
                 Array a = (Array)((Array)v).Clone();
