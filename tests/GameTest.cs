@@ -46,6 +46,15 @@ public abstract class GameTest : IDisposable
 
     protected void Boot() { Game.Boot(); }
 
+    /// <summary>Quits and launches the game again on the same profile folder.</summary>
+    protected void Relaunch()
+    {
+        Player.Reset();
+        RestoreStatics();
+        Application.persistentDataPath = dataPath;
+        Boot();
+    }
+
     protected static T One<T>() where T : Component { return (T)Game.Find(typeof(T).Name).First(); }
 
     /// <summary>Every static field of the game's assembly back to its value at the first test.</summary>
