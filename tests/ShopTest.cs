@@ -36,6 +36,10 @@ public class ShopTest : GameTest
         Assert.Equal(2, UserData.GetInstance().GetEquipArrow());
 
         Assert.StartsWith("scene: start", Play("call shopPanel.OnClickBack", "wait 3", "show"));
+        screen = Play("call ViewStart.OnClickStart", "wait 3", "call ViewHero.OnClickPlay", "wait 3", "call LevelBlock.OnClickLevel", "wait 3",
+            "call StageInfo.OnClickOK", "wait 6", "call PowerButton.OnPointerDown", "wait 0.1", "show");
+        Assert.Contains("arrow_2(Clone) [Arrow]", screen);
+        Assert.Contains("jian2(Clone)", One<CombineHero>().GetHandArowTransform().name);
     }
 
     [Fact]

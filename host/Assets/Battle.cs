@@ -45,6 +45,7 @@ namespace Host
 
             GamePanel("gamePanel");
             GamePanel("gamePanelright");
+            Pause();
 
             Build.Prefab("prefab/ui/stageinfoPanel", () =>
             {
