@@ -80,21 +80,7 @@ namespace DG.Tweening
             });
         }
 
-        public static Tweener DOFade(this Image target, float endValue, float duration)
-        {
-            return Make(target, duration, () =>
-            {
-                float from = target.color.a;
-                return e =>
-                {
-                    Color c = target.color;
-                    c.a = from + (endValue - from) * e;
-                    target.color = c;
-                };
-            });
-        }
-
-        public static Tweener DOFade(this Text target, float endValue, float duration)
+        public static Tweener DOFade(this Graphic target, float endValue, float duration)
         {
             return Make(target, duration, () =>
             {
