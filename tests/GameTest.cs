@@ -23,6 +23,7 @@ public abstract class GameTest : IDisposable
         dataPath = Path.Combine(Path.GetTempPath(), "archery-test-" + Guid.NewGuid().ToString("N"));
         Application.persistentDataPath = dataPath;
         Time.timeScale = 1f;
+        UnityEngine.Random.InitState(1);
     }
 
     public void Dispose()
