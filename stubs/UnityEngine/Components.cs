@@ -8,10 +8,8 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public bool isKinematic;
-        public bool useGravity = true;
         public float mass = 1f;
         public Vector3 velocity;
-        public Vector3 angularVelocity;
         public void AddForce(Vector3 f, ForceMode mode = ForceMode.Force)
         {
             velocity += mode == ForceMode.Impulse || mode == ForceMode.Force ? f / mass : f;
@@ -22,7 +20,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
         public Vector3 center;
         public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
         public virtual Bounds bounds { get { return new Bounds(transform.TransformPoint(center), Vector3.zero); } }
@@ -78,7 +75,6 @@ namespace UnityEngine
         }
         public GameObject gameObject { get { return collider.gameObject; } }
         public Transform transform { get { return collider.transform; } }
-        public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
     }
 
     public class Animator : Behaviour
@@ -87,9 +83,7 @@ namespace UnityEngine
         public float speed = 1f;
         public void SetFloat(string n, float v) { parameters[n] = v; }
         public void SetBool(string n, bool v) { parameters[n] = v; }
-        public void SetInteger(string n, int v) { parameters[n] = v; }
         public void SetTrigger(string n) { parameters[n] = true; }
-        public void ResetTrigger(string n) { parameters.Remove(n); }
         public float GetFloat(string n) { object v; return parameters.TryGetValue(n, out v) && v is float ? (float)v : 0f; }
         public bool GetBool(string n) { object v; return parameters.TryGetValue(n, out v) && v is bool && (bool)v; }
         public void Play(string state) { parameters["state"] = state; }
@@ -115,7 +109,6 @@ namespace UnityEngine
         public float volume = 1f;
         public bool loop;
         public bool playOnAwake = true;
-        public bool mute;
         public bool isPlaying;
         public int oneShots;
         public AudioClip lastOneShot;
@@ -186,17 +179,7 @@ namespace UnityEngine
         public Transform[] bones = new Transform[0];
     }
 
-    public class LineRenderer : Renderer
-    {
-        public int positionCount;
-        public Vector3[] positions = new Vector3[0];
-        public void SetPosition(int i, Vector3 p)
-        {
-            if (i >= positions.Length) System.Array.Resize(ref positions, i + 1);
-            positions[i] = p;
-        }
-        public void SetVertexCount(int n) { positionCount = n; }
-    }
+    public class LineRenderer : Renderer { }
 
     public static class LayerMask
     {
@@ -218,7 +201,6 @@ namespace UnityEngine
     {
         public float alpha = 1f;
         public bool interactable = true;
-        public bool blocksRaycasts = true;
     }
 
     public class Canvas : Behaviour { }

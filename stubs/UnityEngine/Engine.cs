@@ -28,7 +28,6 @@ namespace UnityEngine
     {
         public Vector2 position;
         public TouchPhase phase;
-        public int fingerId;
     }
 
     public static class Input
@@ -43,7 +42,6 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int b) { return frameButtons[b] && !wasDown[b]; }
         public static bool GetMouseButtonUp(int b) { return !frameButtons[b] && wasDown[b]; }
         public static bool GetKeyDown(KeyCode k) { return frameKeys.Contains(k); }
-        public static bool GetKey(KeyCode k) { return frameKeys.Contains(k); }
 
         /// <summary>The host's pointer: the button state the next frame sees.</summary>
         public static void SetMouseButton(int b, bool down) { buttons[b] = down; }
@@ -105,8 +103,6 @@ namespace UnityEngine
     {
         public static Action<string> Output = Console.WriteLine;
         public static void Log(object message) { Output(message == null ? "Null" : message.ToString()); }
-        public static void LogWarning(object message) { Log(message); }
-        public static void LogError(object message) { Log(message); }
         public static void LogException(Exception e) { Output("Exception: " + e); }
     }
 
@@ -211,7 +207,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float fieldOfView = 60f;
-        public float nearClipPlane = 0.3f, farClipPlane = 1000f;
 
         public static Camera main
         {
@@ -228,7 +223,6 @@ namespace UnityEngine
         }
 
         public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
-        public Vector3 ViewportToScreenPoint(Vector3 p) { return new Vector3(p.x * Screen.width, p.y * Screen.height, p.z); }
 
         public Vector3 WorldToScreenPoint(Vector3 p)
         {

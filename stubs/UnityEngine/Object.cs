@@ -40,7 +40,6 @@ namespace UnityEngine
 
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if ((object)obj != null) Player.QueueDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { if ((object)obj != null) Player.DestroyNow(obj); }
         public static void DontDestroyOnLoad(Object obj)
         {
             GameObject go = obj as GameObject ?? (obj is Component ? ((Component)obj).gameObject : null);
@@ -184,7 +183,6 @@ namespace UnityEngine
             foreach (GameObject go in Player.LiveObjects()) if (go.activeInHierarchy && go.tag == tag) return go;
             return null;
         }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
     }
 
     public class Component : Object
@@ -228,7 +226,6 @@ namespace UnityEngine
             }
             return null;
         }
-        public void SendMessage(string method, object value = null) { Player.Send(go, method, value); }
     }
 
     public class Behaviour : Component
@@ -255,9 +252,7 @@ namespace UnityEngine
         }
         public void StopCoroutine(Coroutine c) { if (c != null) c.stopped = true; }
         public void StopCoroutine(IEnumerator routine) { Player.StopCoroutine(this, routine); }
-        public void StopAllCoroutines() { Player.StopAll(this); }
         public void Invoke(string method, float time) { StartCoroutine(Player.Later(this, method, time)); }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class Coroutine : YieldInstruction

@@ -27,7 +27,6 @@ namespace UnityEngine
         public static Action<string> OnSceneLoaded;
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
-        public static bool HasScene(string name) { return scenes.ContainsKey(name); }
 
         /// <summary>Builds a prefab template: never alive and in no scene.</summary>
         public static GameObject Prefab(Func<GameObject> build)

@@ -3,11 +3,6 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode { Single, Additive }
 
-    public struct Scene
-    {
-        public string name;
-    }
-
     public static class SceneManager
     {
         public static void LoadScene(string name) { Player.LoadScene(name); }
@@ -18,6 +13,5 @@ namespace UnityEngine.SceneManagement
             Player.LoadSceneAsync(name, op);
             return op;
         }
-        public static Scene GetActiveScene() { return new Scene { name = Player.SceneName }; }
     }
 }
