@@ -6,20 +6,6 @@ using Xunit;
 
 public class BattleTest : GameTest
 {
-    static readonly string[] ToMap = { "wait 6", "call ViewStart.OnClickStart", "wait 3", "call ViewHero.OnClickPlay", "wait 3" };
-
-    /// <summary>A tap on the map's block, the stage info's OK and the camera flight.</summary>
-    static string[] Level(int block) { return new[] { "call LevelBlock[" + block + "].OnClickLevel", "wait 3", "call StageInfo.OnClickOK", "wait 6" }; }
-
-    /// <summary>Press at (1500, 400), drag drag pixels left, release; 260 wins level 1, 120 is too weak.</summary>
-    static string[] Shot(int drag, float after)
-    {
-        return new[] { "mouse 1500 400", "call PowerButton.OnPointerDown", "mouse " + (1500 - drag) + " 400", "call PowerButton.OnPointMove",
-            "wait 0.5", "call PowerButton.OnPointerUp", "wait " + after.ToString(System.Globalization.CultureInfo.InvariantCulture) };
-    }
-
-    static string[] Seq(params string[][] parts) { return parts.SelectMany(p => p).ToArray(); }
-
     static string Sprite() { return One<ResTxt>().self.sprite.name; }
 
     [Fact]

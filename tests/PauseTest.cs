@@ -6,11 +6,7 @@ using Xunit;
 
 public class PauseTest : GameTest
 {
-    static readonly string[] Level1 = { "wait 6", "call ViewStart.OnClickStart", "wait 3", "call ViewHero.OnClickPlay", "wait 3",
-        "call LevelBlock.OnClickLevel", "wait 3", "call StageInfo.OnClickOK", "wait 6" };
-
-    static readonly string[] Shot = { "mouse 1500 400", "call PowerButton.OnPointerDown", "mouse 1240 400", "call PowerButton.OnPointMove",
-        "wait 0.5", "call PowerButton.OnPointerUp", "wait 3.5" };
+    static readonly string[] Level1 = Seq(ToMap, Level(0));
 
     static float SettingY() { return One<PausePanel>().bgSetting.anchoredPosition.y; }
 
@@ -65,12 +61,12 @@ public class PauseTest : GameTest
             "call PausePanel.OnClickClose", "wait 1", "call PausePanel.OnClickResume", "wait 1", "show" };
         Assert.Contains("    gamePanelright(Clone) [ViewGame]", Play(switchHand));
         Assert.Equal(new Vector3(22.5f, 2.51f, -8f), One<LookArrow>().transform.position);
-        Play(Shot);
+        Play(Shot(260, 3.5f));
         Play("wait 5");
         Assert.Equal(2, GameConfig.GetInstance().ArrowNum);
         Assert.Contains("    gamePanel(Clone) [ViewGame]", Play(switchHand));
         Assert.Equal(new Vector3(-22.5f, 2.51f, -8f), One<LookArrow>().transform.position);
-        Play(Shot);
+        Play(Shot(260, 3.5f));
         Assert.Equal(5, GameConfig.GetInstance().TotalBull);
         Assert.Equal(1, PlayerPrefs.GetInt("contrl"));
     }
