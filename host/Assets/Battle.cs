@@ -56,7 +56,7 @@ namespace Host
                 p.TongScore = Build.Label(p.bg, "TongScore", "");
                 p.SilverScore = Build.Label(p.bg, "SilverScore", "");
                 p.GoldScore = Build.Label(p.bg, "GoldScore", "");
-                Build.Label(Build.Button(p.bg, "OK", p.OnClickOK).transform, "Text", "OK");
+                PanelButton(p.bg, "OK", p.OnClickOK, "OK");
                 return p.gameObject;
             });
 
@@ -71,11 +71,9 @@ namespace Host
                     p.Copper = Build.Label(p.bg, "Copper", "COPPER").gameObject;
                     p.Silver = Build.Label(p.bg, "Silver", "SILVER").gameObject;
                     p.Gold = Build.Label(p.bg, "Gold", "GOLD").gameObject;
-                    p.Next = Build.Button(p.bg, "Next", p.OnClickNext).gameObject;
-                    Build.Label(p.Next.transform, "Text", "NEXT");
-                    p.Retry = Build.Button(p.bg, "Retry", p.OnClickRetry).gameObject;
-                    Build.Label(p.Retry.transform, "Text", "RETRY");
-                    Build.Label(Build.Button(p.bg, "menu", p.OnClickMenu).transform, "Text", "MENU");
+                    p.Next = PanelButton(p.bg, "Next", p.OnClickNext, "NEXT").gameObject;
+                    p.Retry = PanelButton(p.bg, "Retry", p.OnClickRetry, "RETRY").gameObject;
+                    PanelButton(p.bg, "menu", p.OnClickMenu, "MENU");
                     return p.gameObject;
                 });
 
