@@ -139,10 +139,14 @@ namespace Host
         {
             StringBuilder sb = new StringBuilder();
             sb.Append("scene: ").Append(Player.SceneName).Append('\n');
+            SceneBase scene = ManagerScene.CurScene != null ? ManagerScene.CurScene.GetComponent<SceneBase>() : null;
+            uiRoot = scene != null ? scene.UIRoot : null;
             foreach (GameObject root in Player.Roots())
                 if (!IsKept(root)) Show(root.transform, 1, sb);
             return sb.ToString();
         }
+
+        static Transform uiRoot;
 
         static void Show(Transform t, int depth, StringBuilder sb)
         {
@@ -152,7 +156,7 @@ namespace Host
             if (pages != null && pages.content == t.parent && t.GetSiblingIndex() != pages.CurPage) return;
             List<string> scripts = go.GetComponents<Component>().Where(IsScript).Select(x => x.GetType().Name).ToList();
             Text text = go.GetComponent<Text>();
-            bool shown = scripts.Count > 0 || (text != null && text.enabled);
+            bool shown = scripts.Count > 0 || (text != null && text.enabled) || (uiRoot != null && t.parent == uiRoot);
             if (shown)
             {
                 sb.Append(new string(' ', depth * 2)).Append(go.name);

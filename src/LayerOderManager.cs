@@ -2,7 +2,9 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Keeps the open views in the order they were pushed; the back key goes to the last one.
+/// Keeps the open views in the order they are drawn; the back key goes to the last one. A view is
+/// pushed last, unless open views are drawn above it (later siblings under the same parent): then
+/// it goes in below them.
 /// </summary>
 public class LayerOderManager
 {
@@ -22,7 +24,10 @@ public class LayerOderManager
     public void Push(LayerOderInterface view)
     {
         views.Remove(view);
-        views.Add(view);
+        Transform t = ((Component)view).transform;
+        int at = views.FindIndex(v => v as Component != null && ((Component)v).transform.parent == t.parent
+            && ((Component)v).transform.GetSiblingIndex() > t.GetSiblingIndex());
+        views.Insert(at < 0 ? views.Count : at, view);
     }
 
     public void Remove(LayerOderInterface view)
@@ -31,7 +36,7 @@ public class LayerOderManager
     }
 
     /// <summary>
-    /// Runs OnBack of the last pushed view that still exists; views whose object was destroyed
+    /// Runs OnBack of the last view in the order that still exists; views whose object was destroyed
     /// without removing themselves are dropped on the way.
     /// </summary>
     public void OnKeyBack()

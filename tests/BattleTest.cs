@@ -64,8 +64,8 @@ public class BattleTest : GameTest
         Assert.True(One<Arrow>().IsLanded);
         Assert.Equal("score_0", Sprite());
 
-        Play(Seq(new[] { "wait 2.5" }, Shot(120, 4.5f), Shot(120, 4.5f)));
-        Assert.NotNull(GameObject.Find("losePanel(Clone)"));
+        screen = Play(Seq(new[] { "wait 2.5" }, Shot(120, 4.5f), Shot(120, 4.5f), new[] { "show" }));
+        Assert.Contains("\n    losePanel(Clone)\n", screen);
         Assert.Empty(Game.Find("WinPanel"));
         Assert.False(UserData.GetInstance().IsLevelUnlock(2));
         Assert.Equal(0, UserData.GetInstance().GetCoin());

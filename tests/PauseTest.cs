@@ -53,6 +53,18 @@ public class PauseTest : GameTest
     }
 
     [Fact]
+    public void AfterAHandSwitchTheBackKeyGoesToTheOpenPausePanel()
+    {
+        Boot();
+        Play(Seq(Level1, new[] { "call ViewGame.OnPauseClick", "wait 1", "call PausePanel.OnClickSetting", "wait 1", "call PausePanel.OnContrlClick", "key Escape", "wait 1" }));
+        Assert.Single(Game.Find("PausePanel"));
+        Assert.Equal(1800f, SettingY());
+        Play("key Escape", "wait 1");
+        Assert.Empty(Game.Find("PausePanel"));
+        Assert.True(BGMPlayer.GetAudioSource().isPlaying);
+    }
+
+    [Fact]
     public void SwitchingTheHandMidBattleMirrorsTheCameraAndTheGameGoesOn()
     {
         Boot();

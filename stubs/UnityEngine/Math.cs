@@ -241,7 +241,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random rng = new System.Random(1);
+        static System.Random rng = new System.Random();
         public static void InitState(int seed) { rng = new System.Random(seed); }
         // The int overload excludes max, as in Unity.
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
