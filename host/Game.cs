@@ -140,15 +140,13 @@ namespace Host
             StringBuilder sb = new StringBuilder();
             sb.Append("scene: ").Append(Player.SceneName).Append('\n');
             SceneBase scene = ManagerScene.CurScene != null ? ManagerScene.CurScene.GetComponent<SceneBase>() : null;
-            uiRoot = scene != null ? scene.UIRoot : null;
+            Transform uiRoot = scene != null ? scene.UIRoot : null;
             foreach (GameObject root in Player.Roots())
-                if (!IsKept(root)) Show(root.transform, 1, sb);
+                if (!IsKept(root)) Show(root.transform, uiRoot, 1, sb);
             return sb.ToString();
         }
 
-        static Transform uiRoot;
-
-        static void Show(Transform t, int depth, StringBuilder sb)
+        static void Show(Transform t, Transform uiRoot, int depth, StringBuilder sb)
         {
             GameObject go = t.gameObject;
             if (!go.activeInHierarchy) return;
@@ -166,7 +164,7 @@ namespace Host
                 if (s != null && !s.interactable) sb.Append(" (off)");
                 sb.Append('\n');
             }
-            foreach (Transform ch in t) Show(ch, shown ? depth + 1 : depth, sb);
+            foreach (Transform ch in t) Show(ch, uiRoot, shown ? depth + 1 : depth, sb);
         }
     }
 }
