@@ -68,7 +68,7 @@ public class Arrow : MonoBehaviour {
             if (!IsLanded && !IsLeave)
             {
                 // Leaving range sets only IsLeave, not IsLanded, so the arrow keeps flying after
-                // the miss is reported once.
+                // the miss is reported once; the landing checks below then report nothing more.
                 if (ArrowTail.position.z >= -GameConfig.PreLen + GameConfig.GetInstance().config.HitableDistance + 4)
                 {
                     IsLeave = true;
@@ -78,7 +78,7 @@ public class Arrow : MonoBehaviour {
                 }
             }
             // A head below -0.1 counts as landing even without a floor collision.
-            if (ArrowHead.position.y <= -0.1f && !IsLanded)
+            if (ArrowHead.position.y <= -0.1f && !IsLanded && !IsLeave)
             {
                 IsLanded = true;
                 BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_CameReturn", null);
@@ -158,7 +158,7 @@ public class Arrow : MonoBehaviour {
             BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_CameReturn", null);
             StartCoroutine(DelayDestroyEff());
         }
-        else if (collider.tag.CompareTo("Floor") == 0 && !IsLanded)
+        else if (collider.tag.CompareTo("Floor") == 0 && !IsLanded && !IsLeave)
         {
             IsLanded = true;
             BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_CameReturn", null);

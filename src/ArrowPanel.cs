@@ -121,7 +121,7 @@ public class ArrowPanel : MonoBehaviour
         // arrowData is indexed by the value starting at 1, so it needs entries for 1..limite.
         bowName.text = GameData.GetInstance().arrowData[index].Name;
         Price.text = GameData.GetInstance().arrowData[index].Price.ToString();
-        Desc.text = GameData.GetInstance().arrowData[index].Name;
+        Desc.text = GameData.GetInstance().arrowData[index].Desc;
       
         //判断当前按钮状态
         if (UserData.GetInstance().HaveOwnArrow(index))

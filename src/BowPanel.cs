@@ -113,7 +113,7 @@ public class BowPanel : MonoBehaviour
         // bowData is indexed by the value starting at 1.
         bowName.text = GameData.GetInstance().bowData[index].Name;
         Price.text = GameData.GetInstance().bowData[index].Price.ToString();
-        Desc.text = GameData.GetInstance().bowData[index].Name;
+        Desc.text = GameData.GetInstance().bowData[index].Desc;
       
         //判断当前按钮状态
         if (UserData.GetInstance().HaveOwnBow(index))

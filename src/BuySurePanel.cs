@@ -16,6 +16,9 @@ public class BuySurePanel : MonoBehaviour, LayerOderInterface
 
 	public BuyData data {get; set;}
 
+	// Set once the slide-out starts, so a second tap while it runs neither pays nor closes again.
+	bool closing;
+
 	// Use this for initialization
 	void Start () 
 	{
@@ -60,6 +63,8 @@ public class BuySurePanel : MonoBehaviour, LayerOderInterface
 	}
 	public void OnClickOk()
 	{
+		if (closing)
+			return;
 		// Coins are deducted without checking the balance, so the caller must check before opening
 		// this prompt.
 		UserData.GetInstance().AddCoin(-data.price);
@@ -75,6 +80,9 @@ public class BuySurePanel : MonoBehaviour, LayerOderInterface
 
 	public void OutToAct()
 	{
+		if (closing)
+			return;
+		closing = true;
 
 		Sequence seq = DOTween.Sequence();
 		seq.Append(bg.DOAnchorPos(new Vector2(0,1800),0.3f).SetEase(Ease.OutSine));

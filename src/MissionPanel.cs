@@ -26,6 +26,10 @@ public class MissionPanel : MonoBehaviour,LayerOderInterface {
 	public Text MissionReward;
 	public RectTransform bg;
 
+	// Set by the first tap on the middle button, so a second tap while the panel slides out
+	// neither starts nor collects again; cleared when the next offer slides in.
+	bool closing;
+
 	public List<GameObject> pics = new List<GameObject>();
 
 	void Start() {
@@ -111,6 +115,7 @@ public class MissionPanel : MonoBehaviour,LayerOderInterface {
 			int index = UserData.GetInstance().RandMission();
 			curIndex = index;
 			mode = 1;
+			closing = false;
 			InitUI();
 			StartCoroutine(IntoAct1());
 		});
@@ -123,6 +128,9 @@ public class MissionPanel : MonoBehaviour,LayerOderInterface {
 	/// and a new offer is shown.
 	/// </summary>
 	public void OnClickMid() {
+		if (closing)
+			return;
+		closing = true;
 		if (mode == 1) {
 			//accept
 			//close

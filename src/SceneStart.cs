@@ -7,7 +7,7 @@ public class SceneStart : SceneBase {
 		BaseAllSceneSingleton<MSGCenter>.GetInstance().Register("Msg_PopCoinNotEnough", OnPopCoinNotEnough);
 	}
 
-	void OnDestory() {
+	void OnDestroy() {
 		BaseAllSceneSingleton<MSGCenter>.GetInstance().Remove("Msg_PopCoinNotEnough", OnPopCoinNotEnough);
 	}
 

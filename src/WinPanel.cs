@@ -146,6 +146,7 @@ public class WinPanel : MonoBehaviour, LayerOderInterface
         GameConfig.LevelId = levelId;
         GameConfig.GetInstance().data = UserData.GetInstance().GetLevelInfo(levelId);
         GameConfig.GetInstance().config = Resources.Load("levels/level_" + levelId) as LevelInfo;
+        SDKManager.HideNative();
 
         if (SDKManager.IsGiftAvilable())
         {

@@ -101,7 +101,8 @@ public class HomeTest : GameTest
         Assert.Contains("time: \"COMPLETE\"", Play("wait 1.1", "show"));
         s = Play("call MissionButton.OnClickMission", "wait 1", "show");
         Assert.Contains("ButtonTxt: \"COLLECT\"", s);
-        s = Play("call MissionPanel.OnClickMid", "wait 1", "show");
+        // a second tap while the panel slides out collects nothing more
+        s = Play("call MissionPanel.OnClickMid", "call MissionPanel.OnClickMid", "wait 1", "show");
         Assert.Equal(100 + m.reward, UserData.GetInstance().GetCoin());
         Assert.Contains("ButtonTxt: \"START\"", s);
         Assert.Contains("CangetMission: \"MISSION\"", s);
