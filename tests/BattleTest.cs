@@ -1,4 +1,4 @@
-// Jobs 8 and 9: the battle's shot (stage info, camera flight, draw, release, hit or landing, the tutorial) and its end (win, medal, coins, unlock, loss).
+// The battle's shot (stage info, camera flight, draw, release, hit or landing, the tutorial) and its end (win, medal, coins, unlock, loss).
 using System.Linq;
 using Host;
 using UnityEngine;

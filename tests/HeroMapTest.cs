@@ -1,4 +1,4 @@
-// Jobs 6 and 7: the hero select (swipe, arrows, buy or the coin panel, play) and the level map (pages, locks, medals, play).
+// The hero select (swipe, arrows, buy or the coin panel, play) and the level map (pages, locks, medals, play).
 using System.Linq;
 using Host;
 using UnityEngine;

@@ -22,7 +22,7 @@ public class HomeTest : GameTest
     }
 
     [Fact]
-    public void Job2_DailySignInClaimsTodayOnce()
+    public void DailySignInClaimsTodayOnce()
     {
         Boot();
         string s = Play("wait 6", "show");
@@ -40,7 +40,7 @@ public class HomeTest : GameTest
     }
 
     [Fact]
-    public void Job3_SettingsSwitchesKeptInPrefs()
+    public void SettingsSwitchesKeptInPrefs()
     {
         Home();
         string s = Play("call ViewStart.OnClickSetting", "wait 1", "call MyToggle[0].OnClick", "call MyToggle[1].OnClick",
@@ -62,7 +62,7 @@ public class HomeTest : GameTest
     }
 
     [Fact]
-    public void Job4_CoinPanelBuysNothingHereTheStoreCallbackCredits()
+    public void CoinPanelBuysNothingHereTheStoreCallbackCredits()
     {
         Home();
         string s = Play("call ViewStart.OnClickCoin", "wait 1", "call BuyCoinPanel.OnClickItem1", "call BuyCoinPanel.OnClickItem4",
@@ -83,7 +83,7 @@ public class HomeTest : GameTest
     }
 
     [Fact]
-    public void Job5_MissionCountdownCompleteCollectNextOffer()
+    public void MissionCountdownCompleteCollectNextOffer()
     {
         Home();
         string s = Play("call MissionButton.OnClickMission", "wait 1", "show");
@@ -111,7 +111,7 @@ public class HomeTest : GameTest
     }
 
     [Fact]
-    public void Job12_BackKeyClosesTheTopPanel()
+    public void BackKeyClosesTheTopPanel()
     {
         Boot();
         Play("wait 6", "key Escape", "wait 1");
@@ -129,7 +129,7 @@ public class HomeTest : GameTest
     }
 
     [Fact]
-    public void Job13_MusicEffectsAndTapObeyTheSwitches()
+    public void MusicEffectsAndTapObeyTheSwitches()
     {
         Home();
         AudioSource bgm = BGMPlayer.GetAudioSource(), eff = EffectPlayer.GetAudioSource();

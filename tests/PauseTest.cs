@@ -1,4 +1,4 @@
-// Job 10: the battle's pause panel (resume, retry, menu, its settings page) and the control hand switched mid-battle.
+// The battle's pause panel (resume, retry, menu, its settings page) and the control hand switched mid-battle.
 using System.Linq;
 using Host;
 using UnityEngine;
@@ -11,7 +11,7 @@ public class PauseTest : GameTest
     static float SettingY() { return One<PausePanel>().bgSetting.anchoredPosition.y; }
 
     [Fact]
-    public void Job10_PauseResumesRetriesGoesToTheMapAndItsSettingsPageSwitches()
+    public void PauseResumesRetriesGoesToTheMapAndItsSettingsPageSwitches()
     {
         Boot();
         AudioSource bgm = BGMPlayer.GetAudioSource();

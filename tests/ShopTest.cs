@@ -1,4 +1,4 @@
-// Job 11: the shop's pages, buying with coins, equipping, the coin panel when short, and back.
+// The shop's pages, buying with coins, equipping, the coin panel when short, and back.
 using Xunit;
 
 public class ShopTest : GameTest

@@ -1,4 +1,4 @@
-// Job 1: the start up to the home screen, and a second launch on the same profile.
+// The start up to the home screen, and a second launch on the same profile.
 using System;
 using System.IO;
 using UnityEngine;
