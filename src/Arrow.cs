@@ -45,16 +45,16 @@ public class Arrow : MonoBehaviour {
             // Only vertical speed changes. It is updated before the move, and horizontal speed
             // stays StartV along the flattened start direction.
             vv += this.Drawer.g * deltaTime;
-            Vector3 speed1 = deltaTime * dir * Drawer.StartV + new Vector3(0, vv, 0) * deltaTime;
+            Vector3 step = deltaTime * dir * Drawer.StartV + new Vector3(0, vv, 0) * deltaTime;
 
-            TempPos += speed1;
+            TempPos += step;
             this.myTransform.position = TempPos;
             
             // Velocity is sampled one step ahead, so the arrow points along where it is about to
             // travel rather than where it came from.
-            float vvDelta = vv + this.Drawer.g * deltaTime;
-            Vector3 speed2 = deltaTime * dir * Drawer.StartV + new Vector3(0, vvDelta, 0) * deltaTime;
-            myTransform.forward = speed2;
+            float nextVv = vv + this.Drawer.g * deltaTime;
+            Vector3 nextStep = deltaTime * dir * Drawer.StartV + new Vector3(0, nextVv, 0) * deltaTime;
+            myTransform.forward = nextStep;
 
             counter += Time.deltaTime;
             // Drops a path marker every 0.04 s into the next ballDrawer slot.

@@ -225,8 +225,8 @@ public class ArrowPanel : MonoBehaviour
             {
                 UserData.GetInstance().EquipArrow(index);
                 RefreshUI();
-                MicData data1 = new MicData("equip", false);
-                BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_EFFECT", data1);
+                MicData data = new MicData("equip", false);
+                BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_EFFECT", data);
             }
            
         }
@@ -239,8 +239,8 @@ public class ArrowPanel : MonoBehaviour
                 UserData.GetInstance().AddCoin(-GameData.GetInstance().arrowData[index].Price);
                 UserData.GetInstance().EquipArrow(index);
                 RefreshUI();
-                MicData data1 = new MicData("equip", false);
-                BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_EFFECT", data1);
+                MicData data = new MicData("equip", false);
+                BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_EFFECT", data);
             }
             else
             {

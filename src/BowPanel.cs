@@ -215,8 +215,8 @@ public class BowPanel : MonoBehaviour
             {
                 UserData.GetInstance().EquipBow(index);
                 RefreshUI();
-                MicData data1 = new MicData("equip", false);
-                BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_EFFECT", data1);
+                MicData data = new MicData("equip", false);
+                BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_EFFECT", data);
             }
            
         }
@@ -229,8 +229,8 @@ public class BowPanel : MonoBehaviour
                 UserData.GetInstance().AddCoin(-GameData.GetInstance().bowData[index].Price);
                 UserData.GetInstance().EquipBow(index);
                 RefreshUI();
-                MicData data1 = new MicData("equip", false);
-                BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_EFFECT", data1);
+                MicData data = new MicData("equip", false);
+                BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_EFFECT", data);
             }
             else
             {

@@ -76,9 +76,9 @@ public struct MicData
     public string path;
     public bool loop;
 
-    public MicData(string filename, bool b = true)
+    public MicData(string filename, bool loop = true)
     {
         path = filename;
-        loop = b;
+        this.loop = loop;
     }
 }

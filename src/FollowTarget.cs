@@ -20,7 +20,7 @@ public class FollowTarget : MonoBehaviour {
     /// Starts at -1 so slow motion first drains timeScale; flips to +1 at the 0.005 floor so it
     /// climbs back.
     /// </summary>
-    private float flag = -1;
+    private float timeScaleDirection = -1;
 
     public void Awake()
     {
@@ -50,11 +50,11 @@ public class FollowTarget : MonoBehaviour {
         //以下是镜头慢动作
         if (Mode == 2 && look && Time.timeScale < 1f)
         {
-            Time.timeScale += flag * Time.deltaTime *3.0f;
+            Time.timeScale += timeScaleDirection * Time.deltaTime *3.0f;
             //time放慢到0.005f后开始拉升
             if (Time.timeScale <= 0.005f) {
                 Time.timeScale = 0.005f;
-                flag = 1.0f;
+                timeScaleDirection = 1.0f;
             }
             //time拉伸到0.9时 镜头开始调整开始视角
             if (Time.timeScale >= 0.9f)

@@ -52,18 +52,18 @@ public class GameData
     {
         string sql = "select * from signconfig";
         DataTable query = Sql.ExecuteQuery(sql);
-        int row = query.Rows.Count;
-        for (int i = 0; i < row; ++i)
+        int rowCount = query.Rows.Count;
+        for (int i = 0; i < rowCount; ++i)
         {
             DataRow drow = query.Rows[i];
-            SignConfig a = new SignConfig();
+            SignConfig config = new SignConfig();
             // Rows are keyed by day, so a duplicate day overwrites the earlier row. The sign flag
             // always starts false.
-            a.day = (int)drow["day"];
-            a.sign = false;
-            a.coin = (int)drow["coin"];
+            config.day = (int)drow["day"];
+            config.sign = false;
+            config.coin = (int)drow["coin"];
             // Indexer assignment replaces an existing key instead of throwing as Add would.
-            SignData[a.day] = a;
+            SignData[config.day] = config;
         }
     }
 
@@ -71,15 +71,15 @@ public class GameData
     {
         string sql = "select * from heroconfig";
         DataTable query = Sql.ExecuteQuery(sql);
-        int row = query.Rows.Count;
-        for (int i = 0; i < row; ++i)
+        int rowCount = query.Rows.Count;
+        for (int i = 0; i < rowCount; ++i)
         {
             DataRow drow = query.Rows[i];
-            HeroConfig a = new HeroConfig();
-            a.id = (int)drow["id"];
-            a.name = (string)drow["name"];
-            a.price = (int)drow["price"];
-            HeroData[a.id] = a;
+            HeroConfig config = new HeroConfig();
+            config.id = (int)drow["id"];
+            config.name = (string)drow["name"];
+            config.price = (int)drow["price"];
+            HeroData[config.id] = config;
         }
     }
 
@@ -87,34 +87,34 @@ public class GameData
     {
         string sql = "select * from levelconfig";
         DataTable query = Sql.ExecuteQuery(sql);
-        int row = query.Rows.Count;
-        for (int i = 0; i < row; ++i)
+        int rowCount = query.Rows.Count;
+        for (int i = 0; i < rowCount; ++i)
         {
             DataRow drow = query.Rows[i];
-            LevelConfig a = new LevelConfig();
-            a.id = (int)drow["id"];
+            LevelConfig config = new LevelConfig();
+            config.id = (int)drow["id"];
             // These casts throw if a column's stored type does not box to exactly int, double or
             // string; a null column also fails.
-            a.WindMin = (double)drow["windmin"];
-            a.WindMax = (double)drow["windmax"];
-            a.ArrowNum = (int)drow["arrownum"];
-            a.TaskOneScore = (int)drow["taskonescore"];
-            a.TaskTwoScore = (int)drow["tasktwoscore"];
-            a.TaskThreeScore = (int)drow["taskthreescore"];
-            a.MoveSpeed = (int)drow["movespeed"];
-            a.JianbaMode = (int)drow["jianbatype"];
-            a.JianBaDistance = (double)drow["jianbadistance"];
-            a.Tip = (string)drow["tip"];
-            a.HSpeed = (double)drow["hspeed"];
+            config.WindMin = (double)drow["windmin"];
+            config.WindMax = (double)drow["windmax"];
+            config.ArrowNum = (int)drow["arrownum"];
+            config.TaskOneScore = (int)drow["taskonescore"];
+            config.TaskTwoScore = (int)drow["tasktwoscore"];
+            config.TaskThreeScore = (int)drow["taskthreescore"];
+            config.MoveSpeed = (int)drow["movespeed"];
+            config.JianbaMode = (int)drow["jianbatype"];
+            config.JianBaDistance = (double)drow["jianbadistance"];
+            config.Tip = (string)drow["tip"];
+            config.HSpeed = (double)drow["hspeed"];
             // Same effect as the indexer used in the other loaders: the last row with a given id
             // wins.
-            if(levelsData.ContainsKey(a.id))
+            if(levelsData.ContainsKey(config.id))
             {
-                levelsData[a.id] = a;
+                levelsData[config.id] = config;
             }
             else
             {
-                levelsData.Add(a.id, a);
+                levelsData.Add(config.id, config);
             }
         }
     }
@@ -123,17 +123,17 @@ public class GameData
     {
         string sql = "select * from bowconfig";
         DataTable query = Sql.ExecuteQuery(sql);
-        int row = query.Rows.Count;
-        for (int i = 0; i < row; ++i)
+        int rowCount = query.Rows.Count;
+        for (int i = 0; i < rowCount; ++i)
         {
             DataRow drow = query.Rows[i];
-            BowConfig a = new BowConfig();
-            a.id = (int)drow["id"];
-            a.Name = (string)drow["name"];
-            a.Power = (double)drow["power"];
-            a.Price = (int)drow["price"];
-            a.Desc = (string)drow["desc"];
-            bowData[a.id] = a;
+            BowConfig config = new BowConfig();
+            config.id = (int)drow["id"];
+            config.Name = (string)drow["name"];
+            config.Power = (double)drow["power"];
+            config.Price = (int)drow["price"];
+            config.Desc = (string)drow["desc"];
+            bowData[config.id] = config;
         }
     }
 
@@ -141,17 +141,17 @@ public class GameData
     {
         string sql = "select * from arrowconfig";
         DataTable query = Sql.ExecuteQuery(sql);
-        int row = query.Rows.Count;
-        for (int i = 0; i < row; ++i)
+        int rowCount = query.Rows.Count;
+        for (int i = 0; i < rowCount; ++i)
         {
             DataRow drow = query.Rows[i];
-            ArrowConfig a = new ArrowConfig();
-            a.id = (int)drow["id"];
-            a.Name = (string)drow["name"];
-            a.Defend = (double)drow["defend"];
-            a.Price = (int)drow["price"];
-            a.Desc = (string)drow["desc"];
-            arrowData[a.id] = a;
+            ArrowConfig config = new ArrowConfig();
+            config.id = (int)drow["id"];
+            config.Name = (string)drow["name"];
+            config.Defend = (double)drow["defend"];
+            config.Price = (int)drow["price"];
+            config.Desc = (string)drow["desc"];
+            arrowData[config.id] = config;
         }
     }
 
@@ -159,17 +159,17 @@ public class GameData
     {
         string sql = "select * from missionconfig";
         DataTable query = Sql.ExecuteQuery(sql);
-        int row = query.Rows.Count;
-        for (int i = 0; i < row; ++i)
+        int rowCount = query.Rows.Count;
+        for (int i = 0; i < rowCount; ++i)
         {
             DataRow drow = query.Rows[i];
-            MissionConfig a = new MissionConfig();
-            a.id = (int)drow["id"];
-            a.name = (string)drow["name"];
-            a.desc = (string)drow["desc"];
-            a.reward = (int)drow["reward"];
-            a.time = (int)drow["time"];
-            MissionData[a.id] = a;
+            MissionConfig config = new MissionConfig();
+            config.id = (int)drow["id"];
+            config.name = (string)drow["name"];
+            config.desc = (string)drow["desc"];
+            config.reward = (int)drow["reward"];
+            config.time = (int)drow["time"];
+            MissionData[config.id] = config;
         }
     }
 

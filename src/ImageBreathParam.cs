@@ -11,7 +11,7 @@ public class ImageBreathParam : MonoBehaviour {
 
     float counter = 0;
 
-    float flag = 1;
+    float direction = 1;
 
     // Use this for initialization
     void Start() {
@@ -23,18 +23,18 @@ public class ImageBreathParam : MonoBehaviour {
     void Update() {
         // Scaled by frame time, so at 0.071 per second one sweep from 0.3 to 1 takes about 9.9
         // seconds.
-        float per = speed * Time.deltaTime;
+        float step = speed * Time.deltaTime;
 
         // The direction flips only after alpha passes 1 or 0.3, so it can overshoot by one step.
-        if (flag == 1) {
+        if (direction == 1) {
             if (self.color.a >= 1)
-                flag = -1;
+                direction = -1;
         } else { 
             if (self.color.a <= 0.3f)
-                flag = 1;
+                direction = 1;
         }
 
-        self.color = new Color(self.color.r, self.color.g, self.color.b, self.color.a+per*flag);
+        self.color = new Color(self.color.r, self.color.g, self.color.b, self.color.a+step*direction);
 
     }
 }

@@ -266,8 +266,8 @@ public class PausePanel : MonoBehaviour, LayerOderInterface
     {
         // Stored control hand is 1 or 2, default 1; any other value is treated as not 1 and
         // toggles to 1.
-        int enableAim = PlayerPrefs.GetInt("contrl", 1);
-        if (enableAim == 1)
+        int hand = PlayerPrefs.GetInt("contrl", 1);
+        if (hand == 1)
         {
             PlayerPrefs.SetInt("contrl", 2);
         }

@@ -44,8 +44,8 @@ public class ResTxt : MonoBehaviour
         act = true;
         // Data must be a boxed int indexing sprits, 0 to 11 at the default size; anything else
         // throws.
-        int a = (int)data;
-        self.sprite = sprits[a];
+        int index = (int)data;
+        self.sprite = sprits[index];
 
         self.SetNativeSize();
         transform.localScale = new Vector3(0.5f, 0.5f, 0.5f);

@@ -53,10 +53,10 @@ public class SceneInit : SceneBase
         //加载相关
         LoadingManager.GetInstance();
         //播放BGM
-        MicData data1 = new MicData("BGmenu",true);
+        MicData data = new MicData("BGmenu",true);
         // BGM is started by message rather than directly, so whatever listens for "PLAY_BGM" must
         // already be registered.
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_BGM", data1);
+        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_BGM", data);
     }
 	
     void Update ()

@@ -26,8 +26,8 @@ public class SceneMap : SceneBase
         // Set in Start so that LevelBlock can find this scene's UIRoot.
         ManagerScene.CurScene = this.transform;
      
-        MicData data1 = new MicData("BGmenu", true);
-        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_BGM", data1);
+        MicData data = new MicData("BGmenu", true);
+        BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("PLAY_BGM", data);
     }
 
     void Update()

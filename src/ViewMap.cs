@@ -91,12 +91,12 @@ public class ViewMap : MonoBehaviour, LayerOderInterface
 
     public void Init()
     {
-        int swipe = UserData.GetInstance().GetLatestLevel();
+        int latestLevel = UserData.GetInstance().GetLatestLevel();
         // Each page in ScrollContent must have 12 LevelBlock children, with enough pages for
         // LevelMax levels. Otherwise GetChild throws.
         int levelCount = GameShare.LevelMax;
         int pageIndex = 0;
-        int id = 0;
+        int slot = 0;
         for (int i = 1; i <= levelCount; i++)
         {
             bool isUnlock = UserData.GetInstance().IsLevelUnlock(i);
@@ -115,30 +115,30 @@ public class ViewMap : MonoBehaviour, LayerOderInterface
             }
             // Maps level i (starting at 1) to a page and a slot (starting at 0). For example, 12
             // becomes page 0, slot 11, and 13 becomes page 1, slot 0.
-            id = i % 12;
-            if (id == 0)
+            slot = i % 12;
+            if (slot == 0)
             {
                 pageIndex = i / 12 - 1;
-                id = 11;
+                slot = 11;
             }
             else
             {
                 pageIndex = i / 12;
-                id = id - 1;
+                slot = slot - 1;
             }
 
-             LevelBlock block = ScrollContent.GetChild(pageIndex).GetChild(id).GetComponent<LevelBlock>();
+             LevelBlock block = ScrollContent.GetChild(pageIndex).GetChild(slot).GetComponent<LevelBlock>();
              block.Init(data);
         }
         // Same page rule for the latest level: 24 gives page 1, 25 gives page 2.
-        id = swipe % 12;
-        if (id == 0)
+        slot = latestLevel % 12;
+        if (slot == 0)
         {
-            pageIndex = swipe / 12 - 1;
+            pageIndex = latestLevel / 12 - 1;
         }
         else
         {
-            pageIndex = swipe / 12;
+            pageIndex = latestLevel / 12;
         }
         view.ScrollToPage(pageIndex);
     }
