@@ -13,7 +13,7 @@ public class BallDrawer : MonoBehaviour
     {
         while (balls.Count <= index)
         {
-            GameObject go = Instantiate(ball) as GameObject;
+            GameObject go = Instantiate(ball);
             go.transform.SetParent(transform, true);
             balls.Add(go);
         }

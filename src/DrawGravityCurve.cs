@@ -96,28 +96,23 @@ public class DrawGravityCurve : MonoBehaviour {
         // times the frame time.
         float offset = 1 - GameConfig.GetInstance().strenth / GameConfig.StrenthLimite;
 
-        int count = 2 + Mathf.RoundToInt(offset * 1);
-        float path = 1 + 3 * offset;
+        float stepScale = 1 + 3 * offset;
 
 
         vv = StartVNormal.y * StartV;
 
-        Vector3 start = StartPos;
-        Vector3 cur = start;
-        float total = 0;
+        Vector3 cur = StartPos;
 
         Vector3 newV = new Vector3(StartVNormal.x, 0, StartVNormal.z);
 
-        float step = Time.deltaTime * path;
+        float step = Time.deltaTime * stepScale;
         for (int i = 0; i < 200; i++)
         {
-            total += step;
-
             vv += g * step;
 
-            Vector3 speedAndWind = step * newV * StartV + new Vector3(0, vv, 0) * step;
+            Vector3 displacement = step * newV * StartV + new Vector3(0, vv, 0) * step;
 
-            cur += speedAndWind;
+            cur += displacement;
 
         }
     }

@@ -14,7 +14,7 @@ public class HandAct : MonoBehaviour
     {
         myTransform = GetComponent<RectTransform>();
         // Loops forever (-1): 0.3 s to pos1, then 0.3 s to pos2, a 0.6 s cycle.
-        Sequence s = DOTween.Sequence().Append(myTransform.DOAnchorPos(pos1, 0.3f)).Append(myTransform.DOAnchorPos(pos2, 0.3f)).SetLoops(-1).SetAutoKill(true).Play();
+        DOTween.Sequence().Append(myTransform.DOAnchorPos(pos1, 0.3f)).Append(myTransform.DOAnchorPos(pos2, 0.3f)).SetLoops(-1).SetAutoKill(true).Play();
     }
 
     // Update is called once per frame

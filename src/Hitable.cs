@@ -114,7 +114,7 @@ public class Hitable : MonoBehaviour {
     public void ResumeG(Arrow a)
     {
         int length = childs.Count;
-        Vector3 normal = (a.ArrowHead.position - a.ArrowTail.position).normalized; ;
+        Vector3 normal = (a.ArrowHead.position - a.ArrowTail.position).normalized;
         for (int i = 0; i < length; i++)
         {
             childs[i].isKinematic = false;
@@ -146,14 +146,14 @@ public class Hitable : MonoBehaviour {
         if (selfType == Target.HitableType.MoFang || selfType == Target.HitableType.Baoling)
         {
             GetComponentInChildren<Rigidbody>().isKinematic = false;
-            var normal = (a.ArrowHead.position - a.ArrowTail.position).normalized; ;
+            var normal = (a.ArrowHead.position - a.ArrowTail.position).normalized;
             GetComponentInChildren<Rigidbody>().AddForceAtPosition(normal * 9, a.collisionInfo.contacts[0].point, ForceMode.VelocityChange);
             StartCoroutine(DelayDie(1.5f));
         }
         else
         {
             this.GetComponent<Rigidbody>().isKinematic = false;
-            var normal = (a.ArrowHead.position - a.ArrowTail.position).normalized; ;
+            var normal = (a.ArrowHead.position - a.ArrowTail.position).normalized;
             this.GetComponent<Rigidbody>().AddForceAtPosition(normal * 9, a.collisionInfo.contacts[0].point, ForceMode.VelocityChange);
             StartCoroutine(DelayDie(1.5f));
         }

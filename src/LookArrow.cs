@@ -90,10 +90,7 @@ public class LookArrow : MonoBehaviour {
         // After a shot the rig chases Target, with y held to 0.5–3 and z pinned at -8.
         if (Shoot && Target != null)
         {
-            float y;
-            y = Mathf.Clamp(Target.position.y, 0.5f, 3f);
-            float x;
-            x = Mathf.Clamp(Target.position.x, -22.5f, 100f);
+            float y = Mathf.Clamp(Target.position.y, 0.5f, 3f);
 
             Vector3 target = new Vector3(Target.position.x, y, -8f);
            

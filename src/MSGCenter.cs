@@ -55,8 +55,7 @@ public class MSGCenter : BaseAllSceneSingleton<MSGCenter>
             MsgGroup g = ContainsId(id);
             if (g != null)
             {
-                bool isContains = g.ContainsMsg(callback);
-                if (isContains)
+                if (g.ContainsMsg(callback))
                 {
                     g.RemoveMsg(callback);
                 }
@@ -124,8 +123,7 @@ public class MSGCenter : BaseAllSceneSingleton<MSGCenter>
 
     MsgGroup ContainsId(string id)
     {
-        bool isContains = dic.ContainsKey(id);
-        if (isContains)
+        if (dic.ContainsKey(id))
         {
             return dic[id];
         }
@@ -268,20 +266,18 @@ public class MsgGroup
     /// </summary>
     public void Excute(object data)
     {
-        Msg msg = null;
         List<Msg> removeMsgs = new List<Msg>();
         lock (Msgs)
         {
-            foreach (var item in Msgs)
+            foreach (var msg in Msgs)
             {
-                msg = item;
                 if (msg != null && msg._myDelegate != null && !msg._myDelegate.Target.Equals(null))
                 {
                     msg.Excute(data);
                 }
                 else //如果回调为空的话，把他备起来后面删掉.
                 {
-                    removeMsgs.Add(item);
+                    removeMsgs.Add(msg);
                 }
             }
             foreach (var item in removeMsgs)

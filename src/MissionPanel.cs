@@ -112,8 +112,7 @@ public class MissionPanel : MonoBehaviour,LayerOderInterface {
 		// After a reward is collected the panel stays open, rolls a new mission and slides back in
 		// while in accept mode.
 		seq.AppendCallback (() => {
-			int index = UserData.GetInstance().RandMission();
-			curIndex = index;
+			curIndex = UserData.GetInstance().RandMission();
 			mode = 1;
 			closing = false;
 			InitUI();

@@ -366,7 +366,7 @@ public class SDKManager : MonoBehaviour
 	
 	
 	
-	public static void ShowFullScreenAd(int z)
+	public static void ShowFullScreenAd(int pos)
 	{
 		if (RemoveAD == 1)
 			return; 
@@ -383,14 +383,14 @@ public class SDKManager : MonoBehaviour
 			{
 				using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
 				{
-					jo.CallStatic("ShowFullScreenAd",z);
+					jo.CallStatic("ShowFullScreenAd",pos);
 				}
 			}
 		}
 		else if (Application.platform == RuntimePlatform.IPhonePlayer)
 		{
 			
-			string tmpParam = "{\"page\":\"" + "main" + "\",\"position\":\"" + (z + 1) + "\",\"gapEnable\":\"" + "false" + "\"}";
+			string tmpParam = "{\"page\":\"" + "main" + "\",\"position\":\"" + (pos + 1) + "\",\"gapEnable\":\"" + "false" + "\"}";
 			MetaUnity.invokeMeta((int)MetaUnity.META_CMD_ENUM.META_INTERSTIAL_AD_SHOW, tmpParam);
 		}
 		
@@ -670,8 +670,7 @@ public class SDKManager : MonoBehaviour
 	
 	public static void ShowLoadingAD()
 	{
-		bool result = SDKManager.IsNativeAble();
-		if (result)
+		if (SDKManager.IsNativeAble())
 		{
 			if (SDKManager.GetNativeWithBanner())
 			{

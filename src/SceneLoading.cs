@@ -40,7 +40,6 @@ public class SceneLoading : MonoBehaviour
     }
     IEnumerator LoadScene()
     {
-        string lastView = LoadingManager.lastView;
         string curView = LoadingManager.curView;
         AsyncOperation op = SceneManager.LoadSceneAsync(curView, LoadSceneMode.Single);
         // With activation held back, progress stops at 0.9 until allowSceneActivation is set. That

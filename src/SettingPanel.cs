@@ -63,8 +63,7 @@ public class SettingPanel : MonoBehaviour ,LayerOderInterface {
         int index = (int)data;
         GameObject go = (GameObject)GameObject.Instantiate(LoadingManager.GetInstance().GetObject("prefab/ui/tipsPanel"));
         go.transform.SetParent((ManagerScene.CurScene.GetComponent<SceneBase>().UIRoot), false);
-        string txt = "" ;
-        txt = "Restore Success!";
+        string txt = "Restore Success!";
 
         go.GetComponent<CompleteTip>().txt = txt;
 

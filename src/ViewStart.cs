@@ -46,8 +46,7 @@ public class ViewStart : MonoBehaviour,LayerOderInterface {
 		// Disabled so the daily popup cannot be opened while leaving or while the settings are
 		// open.
 		daily.interactable = false;
-		string target = "hero";
-		BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_GoTo", target);
+		BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_GoTo", "hero");
 	}
 
 	public void OnClickSetting() {
@@ -58,8 +57,7 @@ public class ViewStart : MonoBehaviour,LayerOderInterface {
 	}
 
 	public void OnClickShop() {
-		string target = "shop";
-		BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_GoTo", target);
+		BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_GoTo", "shop");
 	}
 
 	public void OnSoundClick() {
