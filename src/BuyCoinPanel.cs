@@ -141,12 +141,12 @@ public class BuyCoinPanel : MonoBehaviour  , LayerOderInterface{
         OutToAct();
         // data must be a boxed int. Ids 1–4 add 5,000, 9,000, 20,000 or 42,000 coins; 6 only
         // removes ads. Any other id shows the tip with no text and leaves ads on.
-        int num = (int)data;
+        int id = (int)data;
         GameObject tp = Instantiate(LoadingManager.GetInstance().GetObject("prefab/ui/tipsPanel")) as GameObject;
         tp.transform.SetParent(ManagerScene.CurScene.GetComponent<SceneBase>().UIRoot, false);
         string str = string.Empty;
-        bool isBanner = true;
-        switch (num)
+        bool removeAds = true;
+        switch (id)
         {
             case 1:
                 {
@@ -183,7 +183,7 @@ public class BuyCoinPanel : MonoBehaviour  , LayerOderInterface{
                 break;
 
             default:
-                isBanner = false;
+                removeAds = false;
                 break;
 
         }
@@ -192,7 +192,7 @@ public class BuyCoinPanel : MonoBehaviour  , LayerOderInterface{
 
         // The removal is saved under "removead" in PlayerPrefs as well as set on SDKManager, so it
         // persists.
-        if (isBanner)
+        if (removeAds)
         {
             SDKManager.RemoveAD = 1;
             PlayerPrefs.SetInt("removead", 1);
@@ -208,7 +208,6 @@ public class BuyCoinPanel : MonoBehaviour  , LayerOderInterface{
     public void OnPurchaseFaild(object data)
     {
         OutToAct();
-        var num = (int)data;
 
         GameObject tp = Instantiate(LoadingManager.GetInstance().GetObject("prefab/ui/tipsPanel")) as GameObject;
         tp.transform.SetParent(ManagerScene.CurScene.GetComponent<SceneBase>().UIRoot, false);

@@ -152,9 +152,6 @@ public class CombineHero : MonoBehaviour
     /// </summary>
     public GameObject Generate( GameObject root, Dictionary<string, CombineHero.SkinMeshInfo> _skmr)
     {
-        float num = Time.realtimeSinceStartup;
-
-
         List<CombineInstance> combineInstanceList = new List<CombineInstance>();
         List<Material> materialList = new List<Material>();
         List<Transform> boneList = new List<Transform>();
@@ -171,25 +168,25 @@ public class CombineHero : MonoBehaviour
                 combineInstanceList.Add(combine);
             }
           
-            foreach (string item2 in item.Value.bonesName)
+            foreach (string boneName in item.Value.bonesName)
             {
-                foreach (Transform transform in transforms)
+                foreach (Transform bone in transforms)
                 {
-                    if (transform.name != item2)
+                    if (bone.name != boneName)
                     {
                         continue;
                     }
-                    boneList.Add(transform);
+                    boneList.Add(bone);
                     break;
                 }
             }
             materialList.AddRange(item.Value.materials);
 
              
-           foreach (var item2 in materialList)
+           foreach (var material in materialList)
             {
-                item2.shader = Shader.Find("自定义/贴图+颜色");
-                item2.color = Color.white;
+                material.shader = Shader.Find("自定义/贴图+颜色");
+                material.color = Color.white;
             }
         }
         SkinnedMeshRenderer skmtemp = root.GetComponent<SkinnedMeshRenderer>();
@@ -211,16 +208,16 @@ public class CombineHero : MonoBehaviour
             MountEquip(this.myTransform.gameObject, this.arrowParentName);
     }
     /// <summary>
-    /// Every transform named arrowName gets its own arrow and its own Msg_CombineHero message.
+    /// Every transform named parentName gets its own arrow and its own Msg_CombineHero message.
     /// arrow keeps the last one.
     /// </summary>
-    public void MountEquip(GameObject root, string arrowName)
+    public void MountEquip(GameObject root, string parentName)
     {
         Transform[] transformArr = root.GetComponentsInChildren<Transform>(true);
         string path = "prefab/arrow/jian" + UserData.GetInstance().GetEquipArrow();
         for (int i = 0; i < transformArr.Length; i++)
         {
-            if (transformArr[i].name == arrowName)
+            if (transformArr[i].name == parentName)
             {
                 Transform hand = transformArr[i];
                 arrow = Instantiate(LoadingManager.GetInstance().GetObject(path)) as GameObject;

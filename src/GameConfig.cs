@@ -34,8 +34,7 @@ public class GameConfig
 
     public string GetShowArrow()
     {
-        var index = UserData.GetInstance().GetEquipArrow();
-        return "prefab/arrow/jian" + index;
+        return "prefab/arrow/jian" + UserData.GetInstance().GetEquipArrow();
     }
 
     public string GetBow()
@@ -148,15 +147,15 @@ public class GameConfig
         Coin = Mathf.CeilToInt(config.taskThreeScore * (1 + (CurData.Metal - 1) * 0.5f));
         UserData.GetInstance().AddCoin(Coin);
         // The saved best is kept: this run's values replace it only where they are higher.
-        int oldScore = data.Score;
-        if (CurData.Score > oldScore)
+        int bestScore = data.Score;
+        if (CurData.Score > bestScore)
         {
-            oldScore = CurData.Score;
+            bestScore = CurData.Score;
         }
-        int oldMetal = data.Metal;
-        if (CurData.Metal > oldMetal)
+        int bestMetal = data.Metal;
+        if (CurData.Metal > bestMetal)
         {
-            oldMetal = CurData.Metal;
+            bestMetal = CurData.Metal;
         }
         if (GameData.quickUnlock)
         {
@@ -164,10 +163,10 @@ public class GameConfig
         }
         else
         {
-            UserData.GetInstance().ChangeLevelInfo(config.levelId, oldScore, oldMetal);
+            UserData.GetInstance().ChangeLevelInfo(config.levelId, bestScore, bestMetal);
         }
-        data.Score = oldScore;
-        data.Metal = oldMetal;
+        data.Score = bestScore;
+        data.Metal = bestMetal;
         // Finishing a level unlocks the next id whatever medal was earned.
         if(!UserData.GetInstance().IsLevelUnlock(config.levelId + 1))
         {

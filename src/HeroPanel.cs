@@ -9,7 +9,7 @@ using DG.Tweening;
 /// </summary>
 public class HeroPanel : MonoBehaviour {
 
-	private List<GameObject> bows = new List<GameObject> ();
+	private List<GameObject> heroes = new List<GameObject> ();
 	public Text bowName;
 	public Text Price;
 
@@ -18,7 +18,7 @@ public class HeroPanel : MonoBehaviour {
 	public Image Coin;
 
 	private int index = 1;
-	private int limite = 10;
+	private int limite = GameShare.HeroMax;
 	public ShopToggleGroup tgroup;
 
 
@@ -39,16 +39,15 @@ public class HeroPanel : MonoBehaviour {
 			} else {
 				path = "prefab/hero/GGShop1";
 			}
-			GameObject tmpBow = GameObject.Instantiate (LoadingManager.GetInstance ().GetObject (path)) as GameObject;
-			tmpBow.SetActive (false);
-			tmpBow.transform.localPosition = new Vector3 (0, -0.78f, 0.67f);
-			tmpBow.transform.localEulerAngles = new Vector3 (0, 173, 0);
+			GameObject hero = GameObject.Instantiate (LoadingManager.GetInstance ().GetObject (path)) as GameObject;
+			hero.SetActive (false);
+			hero.transform.localPosition = new Vector3 (0, -0.78f, 0.67f);
+			hero.transform.localEulerAngles = new Vector3 (0, 173, 0);
 
-			bows.Add (tmpBow);
+			heroes.Add (hero);
 
-			// ShopIndex is 1-based: the object in bows[0] shows hero 1.
-			int tIndex = i + 1;
-			tmpBow.GetComponent<CombineHero>().ShopIndex = tIndex;
+			// ShopIndex is 1-based: the object in heroes[0] shows hero 1.
+			hero.GetComponent<CombineHero>().ShopIndex = i + 1;
 		}
 
 		RefreshBow ();
@@ -85,9 +84,9 @@ public class HeroPanel : MonoBehaviour {
 	public void RefreshBow() {
 		for (int i = 0; i < limite; i++) {
 			if ((i + 1) == index) {
-				bows[i].SetActive(true);
+				heroes[i].SetActive(true);
 			} else {
-				bows[i].SetActive(false);
+				heroes[i].SetActive(false);
 			}
 		}
 	}
@@ -129,20 +128,20 @@ public class HeroPanel : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Destroys every hero object; after this RefreshBow and HideBows must not run, because bows is
+	/// Destroys every hero object; after this RefreshBow and HideBows must not run, because heroes is
 	/// empty.
 	/// </summary>
 	public void Clear() {
 		for (int i = 0; i < limite; i++) {
-			GameObject.Destroy(bows[i]);
+			GameObject.Destroy(heroes[i]);
 		}
-		bows.Clear ();
+		heroes.Clear ();
 	}
 
 	public void HideBows() {
 		for (int i = 0; i < limite; i++) {
-			if (bows[i]) {
-				bows[i].SetActive(false);
+			if (heroes[i]) {
+				heroes[i].SetActive(false);
 			}
 		}
 	}
@@ -150,13 +149,13 @@ public class HeroPanel : MonoBehaviour {
 	public void OnDisable() {
 		// OnDisable and OnEnable can run before Start has filled the list, so an empty list is
 		// skipped.
-		if (bows != null && bows.Count != 0) {
+		if (heroes != null && heroes.Count != 0) {
 			HideBows ();
 		}
 	}
 
 	public void OnEnable() {
-		if (bows != null && bows.Count != 0) {
+		if (heroes != null && heroes.Count != 0) {
 			RefreshBow ();
 		}
 	}

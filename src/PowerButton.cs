@@ -196,28 +196,28 @@ public class PowerButton : MonoBehaviour
         {
             to.x *= -1;
         }
-        float n = Vector2.Angle(new Vector2(1, 0), to);
+        float angle = Vector2.Angle(new Vector2(1, 0), to);
         // Angle is measured from the negative x axis, giving 0 to 90 for a horizontal-to-vertical
         // drag.
-        n = 180 - n;
-        n = n > 90 ? 90 : n;
+        angle = 180 - angle;
+        angle = angle > 90 ? 90 : angle;
         // Below the anchor maps to 0..90, above to 90..180; dividing by 180 passes 0..1 to the
         // callback. A straight-left drag gives 0.5.
         if (movePoint.anchoredPosition.y < 0)
         {
-            n = 90 - n;
-            n = n < 0 ? 0 : n;
+            angle = 90 - angle;
+            angle = angle < 0 ? 0 : angle;
         }
         else
         {
-            n = n > 90 ? 90 : n;
-            n += 90;
+            angle = angle > 90 ? 90 : angle;
+            angle += 90;
         }
-        n /= 180;
+        angle /= 180;
 
         if (callBack != null)
         {
-            callBack(n);
+            callBack(angle);
         }
 
     }
@@ -256,10 +256,10 @@ public class PowerButton : MonoBehaviour
         if (GameConfig.GetInstance().strenth > 0)
         {
             GameConfig.GetInstance().oldStrenth = GameConfig.GetInstance().strenth;
-            float a = GameConfig.GetInstance().oldStrenth / GameConfig.StrenthLimite;
-            oldPower.text = string.Format("{0:P1}", a);
+            float rate = GameConfig.GetInstance().oldStrenth / GameConfig.StrenthLimite;
+            oldPower.text = string.Format("{0:P1}", rate);
             // The marker line rises 333 units at full strength; 0.5 gives 166.5.
-            line.anchoredPosition = new Vector2(line.anchoredPosition.x, 333 * a);
+            line.anchoredPosition = new Vector2(line.anchoredPosition.x, 333 * rate);
             BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_Shoot");
         }
         else
@@ -318,7 +318,7 @@ public class PowerButton : MonoBehaviour
                 GameConfig.GetInstance().CalResult();
                 SDKManager.overNum++;
                 SDKManager.FinishLevel(GameConfig.GetInstance().config.levelId);
-                if (UserData.GetInstance().IsLevelUnlock(15))
+                if (UserData.GetInstance().IsLevelUnlock(GameShare.RateLevel))
                 {
                     SDKManager.winNUm++;
                 }
@@ -330,7 +330,7 @@ public class PowerButton : MonoBehaviour
                 }
                 // The rate prompt appears only once level 15 is unlocked, never after rating, on
                 // every fifth win from 5; it replaces the win screen.
-                if (PlayerPrefs.GetInt("HaveRate", 0) == 0 && UserData.GetInstance().IsLevelUnlock(15) && SDKManager.winNUm % 5 == 0 && SDKManager.winNUm > 1)
+                if (PlayerPrefs.GetInt("HaveRate", 0) == 0 && UserData.GetInstance().IsLevelUnlock(GameShare.RateLevel) && SDKManager.winNUm % 5 == 0 && SDKManager.winNUm > 1)
                 {
                     BaseAllSceneSingleton<MSGCenter>.GetInstance().RunListener("Msg_ShowRate");
                 }

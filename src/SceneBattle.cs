@@ -93,9 +93,7 @@ public class SceneBattle : SceneBase
         SetTable();
         Sethitable();
 
-        string bgm = "Fight";
-
-        MicData data = new MicData (bgm, true);
+        MicData data = new MicData ("Fight", true);
         MSGCenter.GetInstance ().RunListener ("PLAY_BGM", data);
 
         GameConfig.GetInstance().InitCurData();
@@ -213,22 +211,22 @@ public class SceneBattle : SceneBase
             hitable = null;
         }
 
-        string name = "prefab/boom/" + GameConfig.GetInstance().config.HitableType;
+        string path = "prefab/boom/" + GameConfig.GetInstance().config.HitableType;
 
         // Random.Range(int, int) excludes its max, so Fruite picks variant 1-5 and the other three
         // pick 1-3. Other types load the bare name.
         if(GameConfig.GetInstance().config.HitableType == "Fruite"){
-            name += "_" + Random.Range(1,6);
+            path += "_" + Random.Range(1,6);
         }else if(GameConfig.GetInstance().config.HitableType == "Balloon"){
-            name += "_" + Random.Range(1,4);
+            path += "_" + Random.Range(1,4);
         }else if (GameConfig.GetInstance().config.HitableType == "Bottle")
         {
-            name += "_" + Random.Range(1, 4);
+            path += "_" + Random.Range(1, 4);
         }else if(GameConfig.GetInstance().config.HitableType == "Chips"){
-            name += "_" + Random.Range(1, 4);
+            path += "_" + Random.Range(1, 4);
         }
 
-        GameObject go = (GameObject)GameObject.Instantiate (LoadingManager.GetInstance ().GetObject (name));
+        GameObject go = (GameObject)GameObject.Instantiate (LoadingManager.GetInstance ().GetObject (path));
         hitable = go.transform;
         hitable.SetParent (transform, true);
         hitable.position = new Vector3(GameConfig.PreLen + GameConfig.GetInstance().config.HitableDistance , GameConfig.GetInstance().config.HitableHeight , 0);
@@ -243,11 +241,11 @@ public class SceneBattle : SceneBase
             GameObject.Destroy(ArrowShoot.gameObject);
         }
 
-        string name = "prefab/arrow/arrow_";
-        name += UserData.GetInstance().GetEquipArrow().ToString();    
+        string path = "prefab/arrow/arrow_";
+        path += UserData.GetInstance().GetEquipArrow().ToString();    
 
         {
-            GameObject go = (GameObject)GameObject.Instantiate (LoadingManager.GetInstance ().GetObject (name));
+            GameObject go = (GameObject)GameObject.Instantiate (LoadingManager.GetInstance ().GetObject (path));
             ArrowShoot = go.transform;
             ArrowShoot.GetComponent<Arrow>().Drawer = Drawer;
             ArrowShoot.GetComponent<Arrow>().ballDrawer = ballDrawer;

@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
-/// Character shop carousel. index is the 1-based hero id in the centre, and bows[i] holds hero i +
+/// Character shop carousel. index is the 1-based hero id in the centre, and heroes[i] holds hero i +
 /// 1.
 /// </summary>
 public class ViewHero : MonoBehaviour,LayerOderInterface
@@ -23,7 +23,7 @@ public class ViewHero : MonoBehaviour,LayerOderInterface
     public CanvasGroup canvas;
     Vector2 startPos = Vector2.zero;
     Vector3 midPos = new Vector3(0, 0.41f, -6f);
-    List<GameObject> bows = new List<GameObject>();
+    List<GameObject> heroes = new List<GameObject>();
     private void Awake()
     {
         // Opens centred on the equipped hero.
@@ -67,7 +67,7 @@ public class ViewHero : MonoBehaviour,LayerOderInterface
                 preHero.GetComponent<Animator>().SetBool("idle", true);
             }
             preHero.transform.localEulerAngles = new Vector3(0, 180f, 0);
-            bows.Add(preHero);
+            heroes.Add(preHero);
             GameObject own = Instantiate(LoadingManager.GetInstance().GetObject(@"prefab/hero/own")) as GameObject;
             GameObject locked = Instantiate(LoadingManager.GetInstance().GetObject(@"prefab/hero/lock")) as GameObject;
             own.transform.SetParent(preHero.transform, false);
@@ -149,20 +149,20 @@ public class ViewHero : MonoBehaviour,LayerOderInterface
         {
             if (i + 1 == index)
             {
-                bows[i].transform.DOMove(midPos, 0.3f).SetEase(Ease.Linear);
-                bows[i].GetComponent<Animator>().SetBool("idle", false);
+                heroes[i].transform.DOMove(midPos, 0.3f).SetEase(Ease.Linear);
+                heroes[i].GetComponent<Animator>().SetBool("idle", false);
             }
             else if (i + 1 < index)
             {
                 Offset = index - i - 1;
-                bows[i].transform.DOMove(new Vector3(midPos.x - Offset * 1.8f, 0.2f, midPos.z + Offset * 0.7f), 0.3f).SetEase(Ease.Linear);
-                bows[i].GetComponent<Animator>().SetBool("idle", true);
+                heroes[i].transform.DOMove(new Vector3(midPos.x - Offset * 1.8f, 0.2f, midPos.z + Offset * 0.7f), 0.3f).SetEase(Ease.Linear);
+                heroes[i].GetComponent<Animator>().SetBool("idle", true);
             }
             else
             {
                 Offset = i + 1 - index;
-                bows[i].transform.DOMove(new Vector3(midPos.x + Offset * 1.8f, 0.2f, midPos.z + Offset * 0.7f), 0.3f).SetEase(Ease.Linear);
-                bows[i].GetComponent<Animator>().SetBool("idle", true);
+                heroes[i].transform.DOMove(new Vector3(midPos.x + Offset * 1.8f, 0.2f, midPos.z + Offset * 0.7f), 0.3f).SetEase(Ease.Linear);
+                heroes[i].GetComponent<Animator>().SetBool("idle", true);
             }
         }
         InitUI();
@@ -178,20 +178,20 @@ public class ViewHero : MonoBehaviour,LayerOderInterface
 
             if (i + 1 == index)
             {
-                bows[i].transform.DOMove(midPos, 0.3f).SetEase(Ease.Linear);
-                bows[i].GetComponent<Animator>().SetBool("idle", false);
+                heroes[i].transform.DOMove(midPos, 0.3f).SetEase(Ease.Linear);
+                heroes[i].GetComponent<Animator>().SetBool("idle", false);
             }
             else if (i + 1 < index)
             {
                 Offset = index - i - 1;
-                bows[i].transform.DOMove(new Vector3(midPos.x - Offset * 1.8f, 0.2f, midPos.z + Offset * 0.7f), 0.3f).SetEase(Ease.Linear);
-                bows[i].GetComponent<Animator>().SetBool("idle", true);
+                heroes[i].transform.DOMove(new Vector3(midPos.x - Offset * 1.8f, 0.2f, midPos.z + Offset * 0.7f), 0.3f).SetEase(Ease.Linear);
+                heroes[i].GetComponent<Animator>().SetBool("idle", true);
             }
             else
             {
                 Offset = i + 1 - index;
-                bows[i].transform.DOMove(new Vector3(midPos.x + Offset * 1.8f, 0.2f, midPos.z + Offset * 0.7f), 0.3f).SetEase(Ease.Linear);
-                bows[i].GetComponent<Animator>().SetBool("idle", true);
+                heroes[i].transform.DOMove(new Vector3(midPos.x + Offset * 1.8f, 0.2f, midPos.z + Offset * 0.7f), 0.3f).SetEase(Ease.Linear);
+                heroes[i].GetComponent<Animator>().SetBool("idle", true);
             }
         }
         InitUI();
@@ -202,29 +202,28 @@ public class ViewHero : MonoBehaviour,LayerOderInterface
     }
     public void OnClickBuy()
     {
-        int price = GameData.GetInstance().HeroData[index].price;
+        int cost = GameData.GetInstance().HeroData[index].price;
         // A purchase deducts coins, unlocks and equips the hero, then resets every marker. Short
         // of coins, the coin panel opens instead.
-        if (UserData.GetInstance().GetCoin() >= price)
+        if (UserData.GetInstance().GetCoin() >= cost)
         {
-            UserData.GetInstance().AddCoin(-price);
+            UserData.GetInstance().AddCoin(-cost);
             UserData.GetInstance().UnlockHero(index);
             UserData.GetInstance().EquipHero(index);
             InitUI();
             for (int i = 0; i < limite; i++)
             {
-                Transform own = bows[i].transform.FindChild("own");
                 if (UserData.GetInstance().HaveOwnHero(i + 1))
                 {
                     // Children carry the "(Clone)" suffix that Instantiate adds to the prefab
                     // names.
-                    bows[i].transform.FindChild("own(Clone)").GetComponent<ParticleSystem>().Emit(1);
-                    bows[i].transform.FindChild("lock(Clone)").GetComponent<ParticleSystem>().Stop();
+                    heroes[i].transform.FindChild("own(Clone)").GetComponent<ParticleSystem>().Emit(1);
+                    heroes[i].transform.FindChild("lock(Clone)").GetComponent<ParticleSystem>().Stop();
                 }
                 else
                 {
-                    bows[i].transform.FindChild("lock(Clone)").GetComponent<ParticleSystem>().Emit(1);
-                    bows[i].transform.FindChild("own(Clone)").GetComponent<ParticleSystem>().Stop();
+                    heroes[i].transform.FindChild("lock(Clone)").GetComponent<ParticleSystem>().Emit(1);
+                    heroes[i].transform.FindChild("own(Clone)").GetComponent<ParticleSystem>().Stop();
                 }
             }
 
